@@ -36,7 +36,7 @@ public class AddTime : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (other.CompareTag("Player") && !isChecked)
         {
             // The faster spin speeds up the rotation in Update for the half second before the
             // object is destroyed.
