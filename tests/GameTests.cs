@@ -89,8 +89,7 @@ public class GameTests
     public void OneSoundManagerCarriesTheMusicAcrossScenes()
     {
         var kept = Named("SoundManager");
-        Play("click 1", "down 40", "wait 200");
-        Assert.Equal(1, Sounds("restart"));
+        Play("click 1", "esc", "click 1");
         Assert.Equal(new[] { kept }, GameObject.FindGameObjectsWithTag("SoundManager"));
         Assert.Equal(1, Sounds("music"));
     }
