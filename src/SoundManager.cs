@@ -22,11 +22,11 @@ public class SoundManager : MonoBehaviour
 
     void Awake()
     {
-        // A SoundManager carried over from an earlier scene meets the new scene's copy here; one
-        // of them is destroyed to keep a single music source.
+        // A SoundManager carried over from an earlier scene meets the new scene's copy here; the
+        // new copy is destroyed to keep a single music source.
         if (GameObject.FindGameObjectsWithTag("SoundManager").Length > 1)
         {
-            Destroy(GameObject.FindGameObjectsWithTag("SoundManager")[1]);
+            Destroy(gameObject);
         }
         
       

@@ -5,6 +5,8 @@ public class doanimacji : MonoBehaviour
 
     public float timeToAdd = 5f;
 
+    private bool isChecked;
+
     private GameManager gameManager;
     // Start is called before the first frame update
     void Start()
@@ -21,8 +23,9 @@ public class doanimacji : MonoBehaviour
     
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (other.CompareTag("Player") && !isChecked)
         {
+            isChecked = true;
             // Adds seconds to the same countdown as AddTime but plays no sound or effect.
             gameManager.time += timeToAdd;
             Destroy(gameObject,1);
