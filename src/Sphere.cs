@@ -44,11 +44,11 @@ public class Sphere : MonoBehaviour
             rb.AddForce(movementHorizontal * Time.deltaTime * speed, 0, 0);
         }
 
-        float movementVerical = Input.GetAxis("Vertical");
+        float movementVertical = Input.GetAxis("Vertical");
 
-        if (movementVerical != 0)
+        if (movementVertical != 0)
         {
-            rb.AddForce(0, 0, movementVerical * Time.deltaTime * speed);
+            rb.AddForce(0, 0, movementVertical * Time.deltaTime * speed);
         }
 
         if (rb.velocity != vectorZero)
