@@ -9,7 +9,6 @@ public class Sphere : MonoBehaviour
     
     #region Privates
 
-    private Vector3 vectorZero;
     private Rigidbody rb;
 
     private GameManager gameManager;
@@ -51,7 +50,7 @@ public class Sphere : MonoBehaviour
             rb.AddForce(0, 0, movementVertical * Time.deltaTime * speed);
         }
 
-        if (rb.velocity != vectorZero)
+        if (rb.velocity != Vector3.zero)
         {
 
             // A constant brake pushes against each horizontal axis; at exactly zero the else
