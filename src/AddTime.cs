@@ -24,9 +24,9 @@ public class AddTime : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.transform.Rotate(0,objectSpeed * Time.deltaTime,0);
+        transform.Rotate(0,objectSpeed * Time.deltaTime,0);
 
-        transform.transform.Rotate(0,objectSpeed * Time.deltaTime,0);
+        transform.Rotate(0,objectSpeed * Time.deltaTime,0);
 
         if (isChecked)
         {
