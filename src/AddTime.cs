@@ -56,10 +56,10 @@ public class AddTime : MonoBehaviour
     {
         // Each frame moves the scale a tenth-per-second share toward zero, so it shrinks quickly
         // but never quite reaches it before destruction.
-        float heightTest = Mathf.Lerp(transform.localScale.y, 0, Time.deltaTime*10f );
+        float scale = Mathf.Lerp(transform.localScale.y, 0, Time.deltaTime*10f );
 
         
-        transform.localScale = new Vector3(heightTest, heightTest, heightTest);
+        transform.localScale = new Vector3(scale, scale, scale);
 
         
         // Drifts the pickup upward toward a local height of 10 while it shrinks.
