@@ -54,8 +54,8 @@ public class AddTime : MonoBehaviour
 
     void slowlyScale()
     {
-        // Each frame moves the scale a tenth-per-second share toward zero, so it shrinks quickly
-        // but never quite reaches it before destruction.
+        // Each frame closes ten times deltaTime of the gap to zero, so it shrinks quickly but
+        // never quite reaches it before destruction.
         float scale = Mathf.Lerp(transform.localScale.y, 0, Time.deltaTime*10f );
 
         
