@@ -85,19 +85,19 @@ public class GameManager : MonoBehaviour
 
     public void NextLevel()
     {
-        var actualLevel = SceneManager.GetActiveScene().buildIndex;
+        var currentLevel = SceneManager.GetActiveScene().buildIndex;
         soundManager.PlaySound(SoundManager.Sounds.NextLVL);
 
         // Only raises the saved level, so replaying an earlier level never locks later ones.
-        if (PlayerPrefs.GetInt("level",1) < actualLevel + 1)
+        if (PlayerPrefs.GetInt("level",1) < currentLevel + 1)
         {
-            PlayerPrefs.SetInt("level", actualLevel + 1);
+            PlayerPrefs.SetInt("level", currentLevel + 1);
         }
 
         // Build index 0 is the menu; after the last level the game returns to it.
-        if (SceneManager.sceneCountInBuildSettings > actualLevel + 1)
+        if (SceneManager.sceneCountInBuildSettings > currentLevel + 1)
         {
-            SceneManager.LoadScene(actualLevel + 1);
+            SceneManager.LoadScene(currentLevel + 1);
         }
         else
         {
