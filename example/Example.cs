@@ -201,7 +201,7 @@ public static class Example
 
         foreach (var (x, z, life) in new[] { (0f, 3f, 5), (-3f, 0f, 0) })
         {
-            var box = Solid(Make(life > 0 ? "Box" : "Light box", x, z, new Color(1f, 1f, 1f))).AddComponent<DestructBox>();
+            var box = Solid(Make(life > 0 ? "Box" : "Light box", x, z, Color.white)).AddComponent<DestructBox>();
             box.life = life;
             box.isRigidbody = life == 0;
             box.startColor = new Color(1f, 0.2f, 0.2f);
@@ -213,7 +213,7 @@ public static class Example
         var moveBox = moving.AddComponent<MoveBox>();
         moveBox.direction = new Vector3(1f, -0.5f, 0f);
         moveBox.force = new Vector3(4f, 0f, 0f);
-        Solid(Make("Wall", 12f, 6f, new Color(1f, 1f, 1f)));
+        Solid(Make("Wall", 12f, 6f, Color.white));
 
         Solid(Make("Finish", 12f, 0f, new Color(0f, 1f, 0f)), true).AddComponent<WinController>().ball = ball.GetComponent<Collider>();
     }

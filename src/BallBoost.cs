@@ -29,7 +29,7 @@ public class BallBoost : MonoBehaviour
         if (time >= breakTime)
         {
             boostAvailability.enableVertexGradient = true;
-            boostAvailability.color = new Color(1f, 1f, 1f);
+            boostAvailability.color = Color.white;
             boostAvailability.text = "BOOST AVAILABLE";
         }
         else

@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour
         {
             Time.timeScale = 1;
             timeText.enableVertexGradient = true;
-            timeText.color = new Color(1f, 1f, 1f);
+            timeText.color = Color.white;
         }
 
         if (time <= 0)

@@ -15,7 +15,7 @@ namespace TMPro
     public class TextMeshProUGUI : Component
     {
         public string text = "";
-        public Color color = new Color(1f, 1f, 1f);
+        public Color color = Color.white;
         public bool enableVertexGradient;
     }
 }

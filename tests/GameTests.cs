@@ -33,13 +33,13 @@ public class GameTests
     [Fact]
     public void MenuShowsTheLevelsBySavedProgress()
     {
-        Assert.Equal(new Color(1f, 1f, 1f), Button(1).color);
+        Assert.Equal(Color.white, Button(1).color);
         Assert.Equal(Color.gray, Button(2).color);
         Assert.False(Button(2).transform.parent.GetComponent<Button>().interactable);
         PlayerPrefs.SetInt("level", 2);
         Play("click 1", "esc");
         Assert.Equal(Color.green, Button(1).color);
-        Assert.Equal(new Color(1f, 1f, 1f), Button(2).color);
+        Assert.Equal(Color.white, Button(2).color);
         Assert.True(Button(2).transform.parent.GetComponent<Button>().interactable);
     }
 
@@ -75,7 +75,7 @@ public class GameTests
     {
         Play("click 1", "wait 1251", "right 120");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(new Color(1f, 1f, 1f), Game.timeText.color);
+        Assert.Equal(Color.white, Game.timeText.color);
     }
 
     [Fact]
