@@ -215,6 +215,6 @@ public static class Example
         moveBox.force = new Vector3(4f, 0f, 0f);
         Solid(Make("Wall", 12f, 6f, Color.white));
 
-        Solid(Make("Finish", 12f, 0f, new Color(0f, 1f, 0f)), true).AddComponent<WinController>().ball = ball.GetComponent<Collider>();
+        Solid(Make("Finish", 12f, 0f, Color.green), true).AddComponent<WinController>().ball = ball.GetComponent<Collider>();
     }
 }
